@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using FENDARIA.Properties;
+using FENDARIA.Controls.Language;
 
 namespace FENDARIA
 {

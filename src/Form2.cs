@@ -13,6 +13,7 @@ using System.IO.Ports;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using FENDARIA.Controls.Language;
 
 namespace FENDARIA
 {

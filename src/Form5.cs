@@ -14,6 +14,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
+using FENDARIA.Controls.Language;
 
 namespace FENDARIA
 {

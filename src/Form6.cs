@@ -13,6 +13,7 @@ using System.Drawing;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using FENDARIA.Controls.Language;
 
 namespace FENDARIA
 {

@@ -16,6 +16,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
+using FENDARIA.Controls.Language;
 
 namespace FENDARIA
 {

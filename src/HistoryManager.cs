@@ -13,6 +13,7 @@ using System.Data.SQLite;
 using System.Globalization;
 using System.Linq;
 using System.IO;
+using FENDARIA.Controls.Language;
 
 namespace FENDARIA
 {
