@@ -833,7 +833,13 @@ namespace FENDARIA
 
         private void ChangeSiteView(int index) // 双向绑定基类自定义刷新 
         {
-            this.BindingContext[siteList[index]].ResumeBinding();
+            BindingManagerBase manager = this.BindingContext[siteList[index]];
+            manager.ResumeBinding();
+            // Mono's ResumeBinding does not re-read the source, so each binding reads it again.
+            foreach (Binding binding in manager.Bindings)
+            {
+                binding.ReadValue();
+            }
         }
 
         private void D485UrlSeting_Click(object sender, EventArgs e)

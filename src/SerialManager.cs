@@ -38,6 +38,13 @@ namespace FENDARIA
         /// Created stopped; Open starts it with a 1000 ms period and every close path stops it.
         /// </summary>
         private readonly System.Threading.Timer? _portWatchdog;
+        /// <summary>
+        /// Mono's SerialPort never raises DataReceived, so there a reader thread per opened port
+        /// polls BytesToRead instead; each Open and Close starts a new session and ends the old
+        /// reader.
+        /// </summary>
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+        private int _readerSession;
 
         public event Action<bool> PortStatusChanged;
 
@@ -211,6 +218,7 @@ namespace FENDARIA
         public void Open(string portName, int baudRate)
         {
             Interlocked.Exchange(ref _disconnectSignaled, 1);
+            int session = Interlocked.Increment(ref _readerSession);
             _portWatchdog?.Change(Timeout.Infinite, Timeout.Infinite);
             ClearReceiveBuffer();
 
@@ -223,7 +231,36 @@ namespace FENDARIA
 
             Interlocked.Exchange(ref _disconnectSignaled, 0);
             _portWatchdog?.Change(1000, 1000);
+            if (IsMono)
+                StartMonoReader(session);
             DispatchPortStatus(true);
+        }
+
+        private void StartMonoReader(int session)
+        {
+            var reader = new Thread(() =>
+            {
+                while (Volatile.Read(ref _readerSession) == session && Port.IsOpen)
+                {
+                    try
+                    {
+                        if (Port.BytesToRead > 0)
+                        {
+                            OnDataReceived(Port, null);
+                            continue;
+                        }
+                    }
+                    catch (Exception ex) when (IsSerialDisconnectException(ex))
+                    {
+                        if (Volatile.Read(ref _readerSession) == session)
+                            NotifyAbnormalDisconnect("接收数据失败：" + ex.Message);
+                        return;
+                    }
+                    Thread.Sleep(10);
+                }
+            })
+            { IsBackground = true, Name = "SerialReader" };
+            reader.Start();
         }
         /// <summary>
         /// A deliberate close raises PortStatusChanged(false) only if the port was actually open,
@@ -232,6 +269,7 @@ namespace FENDARIA
         public void Close()
         {
             Interlocked.Exchange(ref _disconnectSignaled, 1);
+            Interlocked.Increment(ref _readerSession);
             _portWatchdog?.Change(Timeout.Infinite, Timeout.Infinite);
 
             if (Port.IsOpen)

@@ -11,7 +11,7 @@ cd "$root/tests/bin/Debug/net48"
 set +e
 MONO_IOMAP=all LD_PRELOAD="$root/stubs/bin/ptyioctl.so" FONTCONFIG_FILE="$root/fonts.conf" \
   xvfb-run -a -s "-screen 0 1280x900x24" \
-  mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" Tests.dll -noshadow -parallel none \
+  mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" Tests.dll -noshadow -parallel none "$@" \
   2>&1 | tee /tmp/fendaria-tests.log
 status=${PIPESTATUS[0]}
 summary=$(grep -E '^=== TEST EXECUTION SUMMARY|Total: [0-9]+' /tmp/fendaria-tests.log | tail -1)
