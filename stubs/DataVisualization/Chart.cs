@@ -42,7 +42,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             get
             {
                 float top = 10 + Titles.Sum(t => t.Font.Height + 6);
-                float bottom = Height - 50 - (Legends.Count > 0 ? Legends[0].Font.Height + 10 : 0);
+                float bottom = Height - 66 - (Legends.Count > 0 ? Legends[0].Font.Height + 10 : 0);
                 return RectangleF.FromLTRB(70, top, Math.Max(71, Width - 20), Math.Max(top + 1, bottom));
             }
         }
