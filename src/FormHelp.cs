@@ -1,5 +1,6 @@
 /*
- * The help dialog: what each menu of the main window does, in the current language.
+ * The help dialog: what each menu of the main window does, in the current language (the text of
+ * LabelHelp comes from the string table like every label's).
  */
 using FENDARIA.Controls.Language;
 using System.Drawing;
@@ -17,7 +18,6 @@ namespace FENDARIA
             InitializeComponent();
             LanguageManager.SetLanguage(System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
             LanguageManager.ApplyLanguageToForm(this);
-            LabelHelp.Text = LanguageManager.GetString("FormHelp_HelpText");
         }
 
         private void InitializeComponent()

@@ -154,38 +154,59 @@ namespace FENDARIA.Tests
         }
 
         [Fact]
-        public void PointWindowShowsItsPageSetsThresholdAndSwitchesMode()
+        public void PointWindowShowsItsPageSetsThresholdSwitchesModeAndRenames()
         {
             using (var line = new DeviceLine("1:12.34:220:100"))
             {
-                SerialManager serial = OpenOn(line);
+                Form1 main = StartMainOn(line, false, "东站");
                 var texts = new List<string>();
-                using (var form4 = new Form4(serial) { siteName = "东站", siteUrl = 1 })
+                Exception failure = null;
                 using (Ui.AnswerMessages(texts))
+                using (Ui.WhenShown(f =>
                 {
-                    form4.Show();
-                    var save = Ui.Find<Button>(form4, "ButtonSetRAlarm");
-                    Assert.True(Ui.WaitUntil(() => save.Enabled, 15000));
-                    Assert.Equal(100, Ui.Find<NumericUpDown>(form4, "RAlarmValue").Value);
-                    Assert.Equal(24, Ui.Find<NumericUpDown>(form4, "IntervalValue").Value);
-                    Assert.Equal("12.34Ω", Ui.Find<Label>(form4, "TestRValue").Text);
-
-                    Ui.Find<NumericUpDown>(form4, "RAlarmValue").Value = 80;
-                    Ui.Click(save);
-                    Assert.True(Ui.WaitUntil(() => texts.Contains("修改成功")));
-                    Assert.Contains("1 write 0x13 80", line.Log);
-
-                    var switchV = Ui.Find<Button>(form4, "ButtonSwitchV");
-                    Assert.True(Ui.WaitUntil(() => switchV.Enabled, 5000));
-                    Ui.Click(switchV);
-                    Assert.True(Ui.WaitUntil(() => switchV.Text == "结束电压测试" && Ui.Find<Label>(form4, "TestVValue").Text == "220", 8000));
-                    Assert.False(Ui.Find<Button>(form4, "ButtonStartTest").Enabled);
-                    form4.Close();
-                    Ui.Pump(1500);
-                    Assert.Contains("1 write 0x16 1", line.Log);
+                    if (!(f is Form4 form4)) return;
+                    try
+                    {
+                        PointWindowScenario(form4, line, texts);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                    }
+                    Ui.Find<TextBox>(form4, "SiteName").Text = "北站";
+                    form4.DialogResult = DialogResult.OK;
+                }))
+                {
+                    Ui.Click(Ui.Find<Button>(main, "ButtonDItem1"));
                 }
-                serial.Close();
+                Assert.Null(failure);
+                Assert.Equal("北站设置", Ui.Find<Button>(main, "ButtonDItem1").Text);
+                Ui.Pump(1500);
+                Assert.Contains("1 write 0x16 1", line.Log);
+                Assert.True(Ui.WaitUntil(() => Ui.Get<PollingManager>(main, "pollingAll").IsRunning));
+                Ui.CloseMain(main);
             }
+        }
+
+        private static void PointWindowScenario(Form4 form4, DeviceLine line, List<string> texts)
+        {
+            Assert.Equal("东站", Ui.Find<TextBox>(form4, "SiteName").Text);
+            var save = Ui.Find<Button>(form4, "ButtonSetRAlarm");
+            Assert.True(Ui.WaitUntil(() => save.Enabled, 15000));
+            Assert.Equal(100, Ui.Find<NumericUpDown>(form4, "RAlarmValue").Value);
+            Assert.Equal(24, Ui.Find<NumericUpDown>(form4, "IntervalValue").Value);
+            Assert.Equal("12.34Ω", Ui.Find<Label>(form4, "TestRValue").Text);
+
+            Ui.Find<NumericUpDown>(form4, "RAlarmValue").Value = 80;
+            Ui.Click(save);
+            Assert.True(Ui.WaitUntil(() => texts.Contains("修改成功")));
+            Assert.Contains("1 write 0x13 80", line.Log);
+
+            var switchV = Ui.Find<Button>(form4, "ButtonSwitchV");
+            Assert.True(Ui.WaitUntil(() => switchV.Enabled, 5000));
+            Ui.Click(switchV);
+            Assert.True(Ui.WaitUntil(() => switchV.Text == "结束电压测试" && Ui.Find<Label>(form4, "TestVValue").Text == "220", 8000));
+            Assert.False(Ui.Find<Button>(form4, "ButtonStartTest").Enabled);
         }
 
         [Fact]
