@@ -37,15 +37,16 @@ namespace FENDARIA.Tests
         public void PanelsShowReadingsAlarmAndTimeOutAndSaveHistoryOncePerMinute()
         {
             DateTime started = DateTime.Now.AddSeconds(-1);
-            using (var line = new DeviceLine("1:12.34:0:100", "2:150.5:0:100"))
+            using (var line = new DeviceLine("1:12.34:0:100", "2:150.5:0:100", "4:10000"))
             {
-                Form1 main = StartMainOn(line, false, "a", "b", "c");
+                Form1 main = StartMainOn(line, false, "a", "b", "c", "d");
                 try
                 {
                     Label value1 = Ui.Find<Label>(main, "DItemRValue1"), value2 = Ui.Find<Label>(main, "DItemRValue2");
                     Label value3 = Ui.Find<Label>(main, "DItemRValue3");
                     Ui.WaitUntil(() => value1.Text == "12.34Ω" && value2.Text == "150.5Ω" && value3.Text == "通讯超时", 15000);
                     Assert.Equal(new[] { "12.34Ω", "150.5Ω", "通讯超时" }, new[] { value1.Text, value2.Text, value3.Text });
+                    Assert.True(Ui.WaitUntil(() => Ui.Find<Label>(main, "DItemRValue4").Text == "OL", 8000));
                     Assert.Equal(Color.Red, value2.ForeColor);
                     Assert.Equal(Color.White, value1.ForeColor);
                     Assert.Equal("🔊", Ui.Find<Label>(main, "DItemAlarmStatusLabel2").Text);
@@ -128,7 +129,11 @@ namespace FENDARIA.Tests
                     Assert.Equal(read, frames[0]);
                     Assert.Equal(echo, frames[1]);
                 }
+                bool reported = false;
+                serial.AbnormalDisconnected += r => reported = true;
                 serial.Close();
+                Assert.Throws<InvalidOperationException>(() => serial.Write(read));
+                Assert.False(reported);
             }
         }
 
@@ -182,7 +187,7 @@ namespace FENDARIA.Tests
                 Assert.Null(failure);
                 Assert.Equal("北站设置", Ui.Find<Button>(main, "ButtonDItem1").Text);
                 Ui.Pump(1500);
-                Assert.Contains("1 write 0x16 1", line.Log);
+                Assert.True(line.Log.Count(l => l == "1 write 0x16 1") >= 2);
                 Assert.True(Ui.WaitUntil(() => Ui.Get<PollingManager>(main, "pollingAll").IsRunning));
                 Ui.CloseMain(main);
             }
@@ -207,12 +212,30 @@ namespace FENDARIA.Tests
             Ui.Click(switchV);
             Assert.True(Ui.WaitUntil(() => switchV.Text == "结束电压测试" && Ui.Find<Label>(form4, "TestVValue").Text == "220", 8000));
             Assert.False(Ui.Find<Button>(form4, "ButtonStartTest").Enabled);
+            Assert.True(Ui.WaitUntil(() => switchV.Enabled, 5000));
+            Ui.Click(switchV);
+            Assert.True(Ui.WaitUntil(() => switchV.Text == "电压测试" && line.Log.Contains("1 write 0x16 1"), 5000));
+
+            var interval = Ui.Find<Button>(form4, "ButtonSetInterval");
+            Assert.True(Ui.WaitUntil(() => interval.Enabled, 5000));
+            Ui.Find<NumericUpDown>(form4, "IntervalValue").Value = 12;
+            Ui.Click(interval);
+            Assert.True(Ui.WaitUntil(() => texts.Count(t => t == "修改成功") == 2));
+            Assert.Contains("1 write 0x15 12", line.Log);
+
+            var start = Ui.Find<Button>(form4, "ButtonStartTest");
+            Assert.True(Ui.WaitUntil(() => start.Enabled, 5000));
+            Ui.Click(start);
+            var countdown = Ui.Find<Label>(form4, "TestTimeLabel");
+            Assert.True(Ui.WaitUntil(() => countdown.Text == "29", 3000));
+            Assert.Contains("1 write 0x11 1", line.Log);
+            Assert.False(start.Enabled);
         }
 
         [Fact]
         public void AddressWindowScansStopsAndChangesAnAddress()
         {
-            using (var line = new DeviceLine("1:5", "2:6"))
+            using (var line = new DeviceLine("1:5:230", "2:6"))
             {
                 SerialManager serial = OpenOn(line);
                 var texts = new List<string>();
@@ -228,8 +251,17 @@ namespace FENDARIA.Tests
                     Assert.True(Ui.WaitUntil(() => combo.Text == "1" && Ui.Find<Button>(form5, "ButtonSetUrl").Enabled));
                     Assert.Equal(new object[] { (byte)1, (byte)2 }, combo.Items.Cast<object>());
 
-                    Ui.Click(Ui.Find<Button>(form5, "ButtonReadR"));
-                    Assert.True(Ui.WaitUntil(() => Ui.Find<TextBox>(form5, "RValue").Text == "5"));
+                    var reads = new[] { ("ButtonReadR", "RValue", "5"), ("ButtonReadRAlarm", "RAlarmValue", "1000"), ("ButtonReadInterval", "IntervalValue", "24"),
+                                        ("ButtonReadAlarm", "AlarmValue", "正常"), ("ButtonChange", "ButtonChange", "切换为电阻"), ("ButtonReadV", "VValue", "230"),
+                                        ("ButtonChange", "ButtonChange", "切换为电压") };
+                    foreach (var (button, field, shown) in reads)
+                    {
+                        Ui.Click(Ui.Find<Button>(form5, button));
+                        Assert.True(Ui.WaitUntil(() => Ui.Find<Control>(form5, field).Text == shown && Ui.Find<Button>(form5, button).Enabled), button);
+                    }
+                    Assert.True(Ui.Find<Panel>(form5, "Form5PanelR").Visible);
+                    Ui.Click(Ui.Find<Button>(form5, "ButtonRTest"));
+                    Assert.True(Ui.WaitUntil(() => Ui.Find<Button>(form5, "ButtonRTest").Enabled && line.Log.Contains("1 write 0x11 1")));
 
                     Ui.Find<NumericUpDown>(form5, "UpDownNewUrl").Value = 2;
                     Ui.Click(Ui.Find<Button>(form5, "ButtonSetUrl"));
@@ -343,7 +375,7 @@ namespace FENDARIA.Tests
         }
 
         [Fact]
-        public void SetAllSendsOneThresholdToEveryPoint()
+        public void BaseSettingsSetAllThresholdsAndApplyTheSavedValues()
         {
             using (var line = new DeviceLine("1:5", "2:6"))
             {
@@ -357,7 +389,10 @@ namespace FENDARIA.Tests
                     var label = Ui.Find<Label>(f, "LabelSetSatus");
                     Ui.WaitUntil(() => label.Text.EndsWith("设置完成"), 5000);
                     status = label.Text;
-                    f.DialogResult = DialogResult.Cancel;
+                    Ui.Find<TextBox>(f, "OfficeText").Text = "城东供电所";
+                    Ui.Find<NumericUpDown>(f, "ViewCol").Value = 3;
+                    Ui.Find<NumericUpDown>(f, "SiteTotal").Value = 3;
+                    Ui.Click(Ui.Find<Button>(f, "SaveBaseSetButton"));
                 }))
                 {
                     Ui.Call(main, "MenuItemBaseSetting_Click", null, EventArgs.Empty);
@@ -365,6 +400,9 @@ namespace FENDARIA.Tests
                 Assert.Equal("全部测点电阻报警值设置完成", status);
                 Assert.Contains("1 write 0x13 50", line.Log);
                 Assert.Contains("2 write 0x13 50", line.Log);
+                Assert.Equal("城东供电所", Ui.Find<Label>(main, "OfficeText").Text);
+                Assert.Equal(3, Ui.Find<TableLayoutPanel>(main, "ParentPanel").ColumnCount);
+                Assert.True(Ui.WaitUntil(() => Ui.Find<Label>(main, "DItemRValue3").Text == "通讯超时", 8000));
                 Ui.CloseMain(main);
             }
         }

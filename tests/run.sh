@@ -9,7 +9,7 @@ gcc -shared -fPIC -o "$root/stubs/bin/ptyioctl.so" "$root/stubs/ptyioctl.c" -ldl
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 cd "$root/tests/bin/Debug/net48"
 set +e
-MONO_IOMAP=all LD_PRELOAD="$root/stubs/bin/ptyioctl.so" FONTCONFIG_FILE="$root/fonts.conf" \
+XDG_DATA_HOME="$root/tests/bin/data" MONO_IOMAP=all LD_PRELOAD="$root/stubs/bin/ptyioctl.so" FONTCONFIG_FILE="$root/fonts.conf" \
   xvfb-run -a -s "-screen 0 1280x900x24" \
   mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" Tests.dll -noshadow -parallel none "$@" \
   2>&1 | tee /tmp/fendaria-tests.log
