@@ -31,7 +31,6 @@ namespace FENDARIA.Stubs
         public ushort Threshold = 1000;
         public ushort Interval = 24;
         public ushort Mode = 1;
-        public int Tests;
 
         public ushort Read(int register)
         {
@@ -53,7 +52,7 @@ namespace FENDARIA.Stubs
         {
             switch (register)
             {
-                case 0x11: if (value == 1) Tests++; break;
+                // 0x11 <- 1 starts a measurement: the stand-in's resistance is the one it was given.
                 case 0x12: Address = (byte)value; break;
                 case 0x13: Threshold = value; break;
                 case 0x15: Interval = value; break;
