@@ -4,7 +4,6 @@
  * legend, a zoomable and scrollable X view, pixel/value conversion and hit testing. X values of
  * dates are OLE dates. It is not the framework's control and draws plainly.
  */
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
@@ -224,9 +223,24 @@ namespace System.Windows.Forms.DataVisualization.Charting
             ScaleView = new AxisScaleView(this);
         }
 
-        private IEnumerable<double> Values =>
-            area.Chart?.Series.SelectMany(s => s.Points).Where(p => !p.IsEmpty).Select(p => horizontal ? p.XValue : p.YValues[0])
-            ?? Enumerable.Empty<double>();
+        private int extentKey = -1;
+        private double dataMin, dataMax;
+
+        /// <summary>
+        /// The smallest and largest value of the non-empty points, worked out again only when the
+        /// number of series or points changes (the program only adds points), since every pixel
+        /// conversion needs it.
+        /// </summary>
+        private void UpdateExtent()
+        {
+            Collection<Series> series = area.Chart?.Series ?? new Collection<Series>();
+            int key = series.Count + 31 * series.Sum(s => s.Points.Count);
+            if (key == extentKey) return;
+            var values = series.SelectMany(s => s.Points).Where(p => !p.IsEmpty).Select(p => horizontal ? p.XValue : p.YValues[0]).ToList();
+            dataMin = values.DefaultIfEmpty(0).Min();
+            dataMax = values.DefaultIfEmpty(1).Max();
+            extentKey = key;
+        }
 
         /// <summary>
         /// Minimum and Maximum where set, otherwise the data's extent (from zero for a value axis
@@ -237,8 +251,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             get
             {
                 if (!double.IsNaN(Minimum)) return Minimum;
-                double min = Values.DefaultIfEmpty(0).Min();
-                return IsStartedFromZero ? Math.Min(0, min) : min;
+                UpdateExtent();
+                return IsStartedFromZero ? Math.Min(0, dataMin) : dataMin;
             }
         }
 
@@ -247,8 +261,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             get
             {
                 if (!double.IsNaN(Maximum)) return Maximum;
-                double max = Values.DefaultIfEmpty(1).Max();
-                return max > ScaleMinimum ? max : ScaleMinimum + 1;
+                UpdateExtent();
+                return dataMax > ScaleMinimum ? dataMax : ScaleMinimum + 1;
             }
         }
 
