@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Formatters;
 using System.Security.Cryptography;
@@ -325,8 +326,13 @@ namespace FENDARIA
             {
                 using (var stream = new FileStream(filePath, FileMode.Open))
                 {
-                    BinaryFormatter formatter = new BinaryFormatter();
-                    siteList = (List<SiteData>)formatter.Deserialize(stream);
+                    BinaryFormatter formatter = new BinaryFormatter { Binder = new SiteDataBinder() };
+                    // An empty, damaged or foreign file starts with unnamed points.
+                    try
+                    {
+                        siteList = (List<SiteData>)formatter.Deserialize(stream);
+                    }
+                    catch (SerializationException) { }
                 }
             }
             resetPanel();
@@ -512,7 +518,16 @@ namespace FENDARIA
         {
             pollingAll?.StopPollingAsync(); // 停止轮询
 
+            List<Control> oldPanels = ParentPanel.Controls.Cast<Control>().ToList();
             ParentPanel.Controls.Clear(); // 移除面板里面所有的控件
+            // The removed panels are released: their labels' bindings hold on to the points'
+            // SiteData, and each child has a font of its own.
+            foreach (Control child in oldPanels.SelectMany(panel => panel.Controls.Cast<Control>()))
+            {
+                child.DataBindings.Clear();
+                child.Font.Dispose();
+            }
+            oldPanels.ForEach(panel => panel.Dispose());
 
             if (siteList.Count > siteNum)
             {

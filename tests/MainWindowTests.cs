@@ -52,6 +52,13 @@ namespace FENDARIA.Tests
             {
                 Ui.CloseMain(main);
             }
+
+            // An empty points file, as a failed save leaves, starts with unnamed points.
+            File.WriteAllBytes(SitesFile, new byte[0]);
+            Form1 again = Ui.StartMain();
+            Assert.Equal(new[] { "PanelDItem1", "PanelDItem2", "AddPanel" }, PanelNames(again));
+            Assert.Equal("设置", Ui.Find<Button>(again, "ButtonDItem1").Text);
+            Ui.CloseMain(again);
         }
 
         [Fact]
@@ -60,7 +67,9 @@ namespace FENDARIA.Tests
             SavePoints("A");
             Form1 main = Ui.StartMain();
             var texts = new List<string>();
+            Control replaced = Ui.Find<Control>(main, "PanelDItem1");
             Ui.Click(Ui.Find<Label>(main, "AddLabel"));
+            Assert.True(replaced.IsDisposed);
             Ui.Click(Ui.Find<Label>(main, "AddLabel"));
             Assert.Equal(new[] { "PanelDItem1", "PanelDItem2", "PanelDItem3", "AddPanel" }, PanelNames(main));
 
