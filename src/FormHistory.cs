@@ -1,8 +1,9 @@
 /*
  * Shows one device's stored readings for a chosen month as a grid and as a line chart, and lets
  * the user delete or export that month. The query button loads records from HistoryManager into
- * deviceHistoryRecords, rebuilds the chart from that list, then fills the grid. The delete and
- * export buttons reuse that list and the year and month parsed from the picker text. Each query
+ * deviceHistoryRecords, rebuilds the chart from that list, then fills the grid. The delete
+ * buttons use the year and month parsed from the picker text, and the export writes that list
+ * under the month it was queried for. Each query
  * recreates chart1 and chartArea1; the mouse handlers read them, along with isDragging and
  * mouseDownPoint, to give click tooltips, wheel zoom and right-button panning. The code treats the
  * list as newest first throughout.
@@ -44,6 +45,10 @@ namespace FENDARIA
         /// all read from it.
         /// </summary>
         private List<DeviceHistoryRecord> deviceHistoryRecords = new List<DeviceHistoryRecord>();
+        /// <summary>
+        /// The picker text ("yyyy-MM") of the last query, which names the export of its records.
+        /// </summary>
+        private string queriedMonth;
         /// <summary>
         /// Set only while the right mouse button is held on the chart; MouseMove pans only while it
         /// is true.
@@ -102,11 +107,13 @@ namespace FENDARIA
             dataGridView1.Columns.Add("RUnit", LanguageManager.GetString("FormHistory_Colums_Unit"));
         }
         /// <summary>
-        /// Replaces the chart page's contents with a new chart built from deviceHistoryRecords.
-        /// With no records the page is left empty, and no chart or handlers are created.
+        /// Replaces the chart page's contents, disposing the previous chart, with a new chart built
+        /// from deviceHistoryRecords. With no records the page is left empty, and no chart or
+        /// handlers are created.
         /// </summary>
         private void CreateChart()
         {
+            chart1?.Dispose();
             PageChart.Controls.Clear();
             // Without this early return, indexing the first and last record below would throw on
             // an empty list.
@@ -424,7 +431,7 @@ namespace FENDARIA
                     double dataMin = double.IsNaN(chartArea1.AxisX.Minimum) ? chart1.Series[0].Points.Min(p => p.XValue) : chartArea1.AxisX.Minimum;
                     double dataMax = double.IsNaN(chartArea1.AxisX.Maximum) ? chart1.Series[0].Points.Max(p => p.XValue) : chartArea1.AxisX.Maximum;
                     // 计算新范围并限制在数据边界内
-                    double newMin = currentMin + dx * 10;
+                    double newMin = currentMin + dx;
                     if (newMin < dataMin)
                     {
                         newMin = dataMin;
@@ -518,6 +525,7 @@ namespace FENDARIA
             // month number as strings for int.Parse.
             string[] ss = dateTimePicker1.Text.Split('-');
             deviceHistoryRecords = historyManager.QueryByTimeRangeByYearAndMonth(int.Parse(ss[0]), int.Parse(ss[1]), address);
+            queriedMonth = dateTimePicker1.Text;
             CreateChart();
             deviceHistoryRecords.ForEach((record) =>
             {
@@ -531,7 +539,7 @@ namespace FENDARIA
 
         /// <summary>
         /// After confirmation, removes the selected month's data for this form's address only and
-        /// clears the local list and grid.
+        /// clears the local list, grid and chart.
         /// </summary>
         private void ButtonDel_Click(object sender, EventArgs e)
         {
@@ -545,19 +553,21 @@ namespace FENDARIA
                 // no rows until a new query runs.
                 deviceHistoryRecords.Clear();
                 dataGridView1.Rows.Clear();
+                CreateChart();
                 string[] ss = dateTimePicker1.Text.Split('-');
                 historyManager.DeleteDeviceDataInMonthNum(int.Parse(ss[0]), int.Parse(ss[1]), address);
             }
         }
 
         /// <summary>
-        /// Writes the last queried records to "&lt;yyyy-MM&gt;.xlsx" under an export folder beside
-        /// the application and shows the folder path when done.
+        /// Writes the last queried records to "&lt;yyyy-MM&gt;.xlsx", named after their month (the
+        /// picker's before any query), under an export folder beside the application and shows
+        /// the folder path when done.
         /// </summary>
         private void ButtonExport_Click(object sender, EventArgs e)
         {
             // 生成文件名（示例：2025-04.xlsx）
-            string fileName = AppDomain.CurrentDomain.BaseDirectory + @"\export\" + dateTimePicker1.Text + ".xlsx";
+            string fileName = AppDomain.CurrentDomain.BaseDirectory + @"\export\" + (queriedMonth ?? dateTimePicker1.Text) + ".xlsx";
             // 确保目录存在
             string directory = Path.GetDirectoryName(fileName);
             if (!Directory.Exists(directory))
@@ -591,6 +601,7 @@ namespace FENDARIA
             {
                 deviceHistoryRecords.Clear();
                 dataGridView1.Rows.Clear();
+                CreateChart();
                 string[] ss = dateTimePicker1.Text.Split('-');
                 historyManager.DeleteDataByYearAndMonth(int.Parse(ss[0]), int.Parse(ss[1]));
             }

@@ -233,8 +233,9 @@ namespace FENDARIA
 
         /// <summary>
         /// Writes a header and then one line per record, in the order QueryByTimeRange returns
-        /// them. Fields are written without quoting, and RValue is formatted with the current
-        /// culture. An existing file at filePath is overwritten.
+        /// them. Fields are written without quoting, and RValue is formatted with the invariant
+        /// culture, so its decimal point is never a comma. An existing file at filePath is
+        /// overwritten.
         /// </summary>
         public void ExportToCsv(string filePath, DateTime start, DateTime end, byte? address = null)
         {
@@ -244,7 +245,7 @@ namespace FENDARIA
                 writer.WriteLine("Timestamp,Address,RValue");
                 foreach (var record in records)
                 {
-                    writer.WriteLine($"{record.Timestamp:o},{record.Address},{record.RValue}");
+                    writer.WriteLine($"{record.Timestamp:o},{record.Address},{record.RValue.ToString(CultureInfo.InvariantCulture)}");
                 }
             }
         }

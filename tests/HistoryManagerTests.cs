@@ -1,5 +1,6 @@
 // HistoryManager on its database file: saving, month queries, deletions, listings and exports.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
@@ -73,7 +74,16 @@ namespace FENDARIA.Tests
             Save(10, 2, 3, 8.5);
             string csv = Path.GetTempFileName(), xlsx = Path.GetTempFileName() + ".xlsx";
 
-            history.ExportToCsv(csv, new DateTime(Year, 10, 1), new DateTime(Year, 10, 31), 3);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                history.ExportToCsv(csv, new DateTime(Year, 10, 1), new DateTime(Year, 10, 31), 3);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal("Timestamp,Address,RValue", lines[0]);
             Assert.StartsWith($"{Year}-10-02T10:00:00", lines[1]);

@@ -55,7 +55,10 @@ namespace FENDARIA.Tests
                 var series = Ui.Get<Chart>(form, "chart1").Series[0];
                 Assert.Equal(new[] { 5.5, 6, double.NaN, 6.5 }, series.Points.Select(p => p.YValues[0]));
 
+                var picker = Ui.Find<DateTimePicker>(form, "dateTimePicker1");
+                picker.Value = new DateTime(Year, 3, 15);
                 Ui.Click(Ui.Find<Button>(form, "ButtonExport"));
+                picker.Value = new DateTime(Year, 2, 15);
                 using (var book = new XLWorkbook(export))
                 {
                     var sheet = book.Worksheets.First();
@@ -66,6 +69,7 @@ namespace FENDARIA.Tests
 
                 Ui.Click(Ui.Find<Button>(form, "ButtonDel"));
                 Assert.Equal(0, grid.Rows.Count);
+                Assert.Empty(Ui.Find<TabPage>(form, "PageChart").Controls);
                 Assert.Empty(history.QueryByTimeRangeByYearAndMonth(Year, 2, 1));
                 Assert.Single(history.QueryByTimeRangeByYearAndMonth(Year, 2));
 
@@ -102,10 +106,11 @@ namespace FENDARIA.Tests
                 Assert.Equal(width * 0.8, zoomed, 6);
 
                 double start = area.AxisX.ScaleView.ViewMinimum;
+                double onePixel = area.AxisX.PixelPositionToValue(x) - area.AxisX.PixelPositionToValue(x - 1);
                 Ui.Call(form, "Chart_MouseDown", chart, new MouseEventArgs(MouseButtons.Right, 1, x, y, 0));
                 Ui.Call(form, "Chart_MouseMove", chart, new MouseEventArgs(MouseButtons.Right, 0, x - 1, y, 0));
                 Ui.Call(form, "Chart_MouseUp", chart, new MouseEventArgs(MouseButtons.Right, 1, x - 1, y, 0));
-                Assert.True(area.AxisX.ScaleView.ViewMinimum > start);
+                Assert.Equal(onePixel, area.AxisX.ScaleView.ViewMinimum - start, 6);
                 Assert.Equal(zoomed, area.AxisX.ScaleView.ViewMaximum - area.AxisX.ScaleView.ViewMinimum, 6);
             }
         }
