@@ -51,6 +51,11 @@ namespace FENDARIA
         /// </summary>
         private int deviceIndex;
         private int commandIndex;
+        /// <summary>
+        /// Set by the first close, which is put off until polling has stopped; the window's work
+        /// ends there, so a setting reply that comes after it changes nothing.
+        /// </summary>
+        private bool closing;
 
 
 
@@ -293,6 +298,13 @@ namespace FENDARIA
         //关闭窗口时，更新编辑内容到graphForm
         private void Form4_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // The second close comes from the delay timer below and goes through.
+            if (closing)
+                return;
+            closing = true;
+            e.Cancel = true;
+            DialogResult result = DialogResult;
+
             // Writes value 0x0001 to register 0x0016 with function 0x06, the same value
             // ButtonSwitchV sends to return to resistance mode.
             if (serial.IsOpen && devicesSingle != null)
@@ -323,6 +335,8 @@ namespace FENDARIA
                 delayTimer.Stop();
                 delayTimer.Dispose();
                 delayTimer = null;
+                // The caller reads the result the user closed with, such as OK from Save.
+                this.DialogResult = result;
                 this.Close();
             };
             delayTimer.Start();
@@ -369,6 +383,8 @@ namespace FENDARIA
                 // Reached only after polling replies have enabled the buttons, so pollingSingle
                 // and devicesSingle are set here.
                 bool iSuccess = await pollingSingle.SendSettingCommandAsync(devicesSingle[0].Address, code, data, 0x06, timeoutMs);
+                if (closing)
+                    return;
 
                 if (iSuccess)
                 {

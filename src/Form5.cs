@@ -127,9 +127,13 @@ namespace FENDARIA
 
         private void ButtonReadUrls_Click(object sender, EventArgs e)
         {
-            // The previous result list is cleared even when the port is closed, so a failed start
-            // leaves an empty list.
-            tableLayoutPanel1.Controls.Clear();
+            // The previous result list is cleared, its rows released, even when the port is
+            // closed, so a failed start leaves an empty list.
+            while (tableLayoutPanel1.Controls.Count > 0)
+                tableLayoutPanel1.Controls[0].Dispose();
+            tableLayoutPanel1.RowCount = 1;
+            while (tableLayoutPanel1.RowStyles.Count > 1)
+                tableLayoutPanel1.RowStyles.RemoveAt(1);
             //调用线程搜索485从机指定地址范围
             if(serial?.IsOpen ?? false)
             {
@@ -404,9 +408,9 @@ namespace FENDARIA
             T.Tick += new EventHandler(T_Tick);
         }
         /// <summary>
-        /// Runs when no reply arrived within a second. The oldest tag is reported as failed,
-        /// removed, and the buttons are restored. Read tags such as "0D" have no case, so their
-        /// timeout only removes the tag and restores the buttons.
+        /// Runs when no reply arrived within a second. The oldest tag is reported as failed and
+        /// removed, and the buttons are restored when no tag is left. Read tags such as "0D" have
+        /// no case, so their timeout only removes the tag and restores the buttons.
         /// </summary>
         private void T_Tick(object sender, EventArgs e)
         {
@@ -443,7 +447,8 @@ namespace FENDARIA
                 //删除第一条消息
                 codeList.RemoveAt(0);
                 //恢复按钮
-                ChangeAllButton(true);
+                // Only once no tag is left, so the write queued for "1203new" keeps them disabled.
+                ChangeAllButton(codeList.Count == 0);
                 // T keeps running only while tags remain, as after "1203new" queues "1206".
                 if(codeList.Count == 0)
                 {
@@ -735,17 +740,19 @@ namespace FENDARIA
                 // does nothing.
                 if (int.TryParse(ComboBoxOldUrl.Text, out int num))
                 {
-                    // Out-of-range numbers show a message and clear the box; clearing raises
-                    // TextChanged and starts another debounce.
+                    // Out-of-range numbers show a message and clear the box, and nothing is sent;
+                    // clearing raises TextChanged and starts another debounce.
                     if (num <= 0)
                     {
                         MessageBox.Show(LanguageManager.GetString("Message_MinAddr"));
                         ComboBoxOldUrl.Text = string.Empty;
+                        return;
                     }
                     if (num > 255)
                     {
                         MessageBox.Show(LanguageManager.GetString("Message_MaxAddr"));
                         ComboBoxOldUrl.Text = string.Empty;
+                        return;
                     }
                     //地址值改变前后不相同则发送关闭接地电阻
                     if (!string.IsNullOrEmpty(preAddr))

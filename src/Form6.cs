@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using FENDARIA.Controls.Language;
 
@@ -22,8 +23,8 @@ namespace FENDARIA
         private SerialManager serial;
 
         /// <summary>
-        /// Holds the latest chunk that arrived without a closing line feed; receiveCount is how
-        /// many of its bytes are valid.
+        /// Holds the chunks that arrived without a closing line feed, joined in order;
+        /// receiveCount is how many of its bytes are valid.
         /// </summary>
         private byte[] receiveData = new byte[255];
         private int receiveCount;
@@ -124,12 +125,19 @@ namespace FENDARIA
 
         /// <summary>
         /// Replies are ignored while nothing is pending. A chunk that does not end in 0x0A is
-        /// stored as the pending prefix. A chunk ending in 0x0A is appended to that prefix, the
-        /// buffer is reset, and the whole line is handled. For example, "abc" then "de\r\n" gives
-        /// "abcde\r\n".
+        /// added to the pending prefix. A chunk ending in 0x0A is appended to that prefix, the
+        /// buffer is reset, and the whole line is handled. For example, "ab", "c" then "de\r\n"
+        /// gives "abcde\r\n".
         /// </summary>
         private void Serial_DataReceived(byte[] obj)
         {
+            // Handled on the UI thread, which also owns codeList, timer1 and the fields.
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new Action(() => Serial_DataReceived(obj)));
+                return;
+            }
+
             if (codeList.Count == 0)
             {
                 return;
@@ -140,8 +148,8 @@ namespace FENDARIA
 
             if (obj[pak - 1] != 0x0A)
             {
-                Array.Copy(obj, 0, receiveData, 0, obj.Length);
-                receiveCount = obj.Length;
+                Array.Copy(obj, 0, receiveData, receiveCount, obj.Length);
+                receiveCount += obj.Length;
 
                 return;
             }
@@ -300,12 +308,11 @@ namespace FENDARIA
                     }));
 
 
-                    // Only the last outstanding change triggers a re-read, after a pause, so the
-                    // fields reflect what the device accepted.
+                    // Only the last outstanding change triggers a re-read, after a pause that keeps
+                    // the window responsive, so the fields reflect what the device accepted.
                     if (codeList.Count == 0)
                     {
-                        System.Threading.Thread.Sleep(2000);
-                        Serial_GetDeviceInfo();
+                        Task.Delay(2000).ContinueWith(t => { if (!IsDisposed) Serial_GetDeviceInfo(); }, TaskScheduler.FromCurrentSynchronizationContext());
                     }
                     break;
 
@@ -318,8 +325,7 @@ namespace FENDARIA
 
                     if (codeList.Count == 0)
                     {
-                        System.Threading.Thread.Sleep(1000);
-                        Serial_GetDeviceInfo();
+                        Task.Delay(1000).ContinueWith(t => { if (!IsDisposed) Serial_GetDeviceInfo(); }, TaskScheduler.FromCurrentSynchronizationContext());
                     }
                     break;
 
@@ -384,6 +390,8 @@ namespace FENDARIA
         private void Form6_FormClosing(object sender, FormClosingEventArgs e)
         {
             serial.DataReceived -= Serial_DataReceived;
+            timer1?.Stop();
+            timer1?.Dispose();
         }
 
         /// <summary>

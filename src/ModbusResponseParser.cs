@@ -64,7 +64,7 @@ namespace FENDARIA
 
             if (function == 0x06)
             {
-                if (response.Length < 8)
+                if (response.Length != 8)
                     return false;
 
                 ushort crcCalc = ComputeCRC(response, 6);

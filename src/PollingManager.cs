@@ -150,11 +150,13 @@ namespace FENDARIA
                     }
 
                     // Every device is indexed with the shared command index, so a device with
-                    // fewer commands than device 0 falls back to its first command.
-                    if (_commandIndex < 0 || _commandIndex >= device.Commands.Count)
-                        _commandIndex = 0;
+                    // fewer commands than device 0 falls back to its first command; the shared
+                    // index stays as it is for the devices after it.
+                    int commandIndex = _commandIndex;
+                    if (commandIndex < 0 || commandIndex >= device.Commands.Count)
+                        commandIndex = 0;
 
-                    var command = device.Commands[_commandIndex];
+                    var command = device.Commands[commandIndex];
 
                     if (_deviceIndex == 0)
                         start = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();

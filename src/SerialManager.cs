@@ -70,7 +70,7 @@ namespace FENDARIA
                     return;
 
                 buffer = new byte[byteCount];
-                Port.Read(buffer, 0, byteCount);
+                Array.Resize(ref buffer, Port.Read(buffer, 0, byteCount));
             }
             catch (Exception ex) when (IsSerialDisconnectException(ex))
             {

@@ -143,7 +143,8 @@ namespace FENDARIA
             customMessageBox.Controls.Add(button2);
 
             // 显示窗体
-            return customMessageBox.ShowDialog();
+            using (customMessageBox)
+                return customMessageBox.ShowDialog();
         }
     }
 }

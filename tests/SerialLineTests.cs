@@ -65,10 +65,13 @@ namespace FENDARIA.Tests
         [Fact]
         public void PollingMarksOnlyTheSilentAddressTimedOut()
         {
-            using (var line = new DeviceLine("1:5"))
+            using (var line = new DeviceLine("1:5", "2:6"))
             {
                 SerialManager serial = OpenOn(line);
-                var devices = new List<Device> { new Device(1), new Device(3) };
+                var devices = new List<Device> { new Device(1), new Device(3), new Device(2) };
+                // Device 3 has fewer commands than device 0, which does not keep device 2 from its second.
+                devices[0].Commands.Add(new DeviceCommand("电压及页面", 0x0F, 1000));
+                devices[2].Commands = devices[0].Commands;
                 var reported = new List<int>();
                 using (var polling = new PollingManager(serial, devices))
                 {
@@ -78,6 +81,7 @@ namespace FENDARIA.Tests
                     Assert.True(Ui.WaitUntil(() => devices[1].isTimeOut && !devices[0].isTimeOut, 8000));
                     Assert.NotEqual(default, devices[0].Commands[0].LastTime);
                     lock (reported) Assert.Equal(new[] { 1, 3 }, reported.Take(2));
+                    Assert.True(Logged(line, "2 read 0x0F 8", 12000));
                 }
                 serial.Close();
             }
@@ -190,6 +194,21 @@ namespace FENDARIA.Tests
                 Assert.True(line.Log.Count(l => l == "1 write 0x16 1") >= 2);
                 Assert.True(Ui.WaitUntil(() => Ui.Get<PollingManager>(main, "pollingAll").IsRunning));
                 Ui.CloseMain(main);
+
+                // Closing while a write still awaits its reply ends the window's work there.
+                SerialManager serial = OpenOn(line);
+                texts.Clear();
+                using (var form4 = new Form4(serial) { siteUrl = 3 })
+                using (Ui.AnswerMessages(texts))
+                {
+                    form4.Show();
+                    Ui.Call(form4, "Serial_sendData", (byte)0x13, new byte[] { 0, 50 }, true, 1000);
+                    form4.Close();
+                    Ui.Pump(2000);
+                    Assert.False(form4.Visible);
+                }
+                Assert.Empty(texts);
+                serial.Close();
             }
         }
 
@@ -306,6 +325,38 @@ namespace FENDARIA.Tests
                     Assert.True(Logged(line, "4G dst=86-99,reports.example,9000,15") && Logged(line, "4G User/Pwd:..."));
                     Assert.True(Ui.WaitUntil(() => line.Log.Count(l => l == "4G get user=") == 2, 10000));
                     Assert.True(Ui.WaitUntil(() => host.Text == "reports.example" && user.Text == "bob", 8000));
+                    form6.Close();
+                }
+                serial.Close();
+            }
+
+            // A reply that comes in several pieces is read whole.
+            using (var line = new DeviceLine())
+            using (var far = new FileStream(line.DeviceSide, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
+            {
+                SerialManager serial = OpenOn(line);
+                using (var form6 = new Form6(serial))
+                {
+                    form6.Show();
+                    Assert.True(Ui.WaitUntil(() => Ui.Get<List<string>>(form6, "codeList").Count == 2));
+                    foreach (string piece in new[] { "dst=86-99,h", "ost,80", "80,30\r\n" })
+                    {
+                        far.Write(System.Text.Encoding.ASCII.GetBytes(piece), 0, piece.Length);
+                        far.Flush();
+                        Thread.Sleep(100);
+                    }
+                    Assert.True(Ui.WaitUntil(() => Ui.Find<TextBox>(form6, "TextIPUrl").Text == "host", 3000));
+                    Assert.Equal("8080", Ui.Find<TextBox>(form6, "TextPortNum").Text);
+
+                    // The module answers a change, then stays silent: the re-read's requests time out.
+                    var pending = Ui.Get<List<string>>(form6, "codeList");
+                    Assert.True(Ui.WaitUntil(() => pending.Count == 0, 5000));
+                    Ui.Find<TextBox>(form6, "TextIPUrl").Text = "other";
+                    Ui.Click(Ui.Find<Button>(form6, "Set4GInfoButton"));
+                    far.Write(System.Text.Encoding.ASCII.GetBytes("dst OK\r\n"), 0, 8);
+                    far.Flush();
+                    Assert.True(Ui.WaitUntil(() => pending.Count == 2, 5000));
+                    Assert.True(Ui.WaitUntil(() => pending.Count == 0, 6000));
                     form6.Close();
                 }
                 serial.Close();
