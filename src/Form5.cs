@@ -59,6 +59,10 @@ namespace FENDARIA
         private System.Windows.Forms.Timer T;
         private bool isChange = false;
         /// <summary>
+        /// Set by the first close, which is put off for a second; the second close goes through.
+        /// </summary>
+        private bool closing;
+        /// <summary>
         /// Debounce timer for address edits; it is replaced on every text change, so only the last
         /// edit is acted on, one second later.
         /// </summary>
@@ -463,10 +467,15 @@ namespace FENDARIA
 
         /// <summary>
         /// On close the device at preAddr is switched back to resistance mode, the frame handler is
-        /// detached and the poller disposed.
+        /// detached and the poller disposed; the window closes a second later, and the reply
+        /// timer T ends with it.
         /// </summary>
         private void Form5_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (closing)
+                return;
+            closing = true;
+            e.Cancel = true;
             //关闭窗口时切换回电阻显示
             if (serial.IsOpen)
             {
@@ -487,6 +496,7 @@ namespace FENDARIA
                 t.Stop();
                 t.Dispose();
                 t = null; 
+                T?.Dispose();
                 Close(); 
             };
             t.Start();
