@@ -338,7 +338,8 @@ namespace FENDARIA.Tests
                 using (var form6 = new Form6(serial))
                 {
                     form6.Show();
-                    Assert.True(Ui.WaitUntil(() => Ui.Get<List<string>>(form6, "codeList").Count == 2));
+                    var pending = Ui.Get<List<string>>(form6, "codeList");
+                    Assert.True(Ui.WaitUntil(() => pending.Count == 2));
                     foreach (string piece in new[] { "dst=86-99,h", "ost,80", "80,30\r\n" })
                     {
                         far.Write(System.Text.Encoding.ASCII.GetBytes(piece), 0, piece.Length);
@@ -349,7 +350,6 @@ namespace FENDARIA.Tests
                     Assert.Equal("8080", Ui.Find<TextBox>(form6, "TextPortNum").Text);
 
                     // The module answers a change, then stays silent: the re-read's requests time out.
-                    var pending = Ui.Get<List<string>>(form6, "codeList");
                     Assert.True(Ui.WaitUntil(() => pending.Count == 0, 5000));
                     Ui.Find<TextBox>(form6, "TextIPUrl").Text = "other";
                     Ui.Click(Ui.Find<Button>(form6, "Set4GInfoButton"));
