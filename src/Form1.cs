@@ -250,12 +250,11 @@ namespace FENDARIA
                         int k = 1 + 2 + i * 2;
                         reg[i] = (ushort)((response[k] << 8) | response[k + 1]);
                     }
-                    string cmd = devicesAll[deviceIndex].Commands[commandIndex].Name;
                     byte functionCode = devicesAll[deviceIndex].Commands[commandIndex].FunctionCode;
                     if (len == 3 && functionCode == 0x0C)
                     {
                         double r = reg[1] / Math.Pow(10, reg[2]);
-                        siteList[addr - 1].RValue = r >= 10000 ? "OL" : (reg[1] / Math.Pow(10, reg[2])).ToString($"F{reg[2]}") + "Ω";
+                        siteList[addr - 1].RValue = r >= 10000 ? "OL" : r.ToString($"F{reg[2]}") + "Ω";
                         siteList[addr - 1].AlarmStatus = reg[0] == 0 ? null : "🔊";
                         Control[] findPanels = ParentPanel.Controls.Find($"PanelDItem{addr}", true);
                         if (findPanels == null || findPanels.Length == 0)

@@ -44,7 +44,7 @@ namespace FENDARIA
         /// checks it before building the exit command.
         /// </summary>
         private List<Device> devicesSingle;
-        private PollingManager pollingSingle; // 新增轮询管理实例
+        private PollingManager pollingSingle; // 轮询管理实例
         /// <summary>
         /// Snapshot of the poller's position, taken per received frame and used to decide which
         /// command the frame answers.
@@ -168,8 +168,6 @@ namespace FENDARIA
             if (pollingSingle?.IsRunning == true)
             {
 
-                string hexData = BitConverter.ToString(response).Replace("-", " ");
-
                 // 确保索引在当前设备和指令列表范围内
                 deviceIndex = pollingSingle.CurrentDeviceIndex;
                 if (deviceIndex < 0 || deviceIndex >= devicesSingle.Count) return;
@@ -214,8 +212,6 @@ namespace FENDARIA
                         int index = 3 + i * 2;
                         registerValues[i] = (ushort)((response[index] << 8) | response[index + 1]);
                     }
-                    // 新增：获取当前指令信息用于结果展示
-                    string commandName = devicesSingle[deviceIndex].Commands[commandIndex].Name;
                     // The branch is chosen by the command the poller last sent, not by the parsed
                     // functionCode.
                     byte newfunctionCode = devicesSingle[deviceIndex].Commands[commandIndex].FunctionCode;

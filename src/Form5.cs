@@ -234,7 +234,6 @@ namespace FENDARIA
                 // from the reply itself, not from the poller's index.
                 if (ModbusResponseParser.TryParseResponse(response, out byte deviceAddress, out byte[] dataBytes))
                 {
-                    string hexresponse = BitConverter.ToString(response).Replace("-", " ");
                     deviceIndex = pollingGet485Addr.CurrentDeviceIndex;
                     commandIndex = pollingGet485Addr.CurrentCommandIndex;
 
@@ -432,7 +431,7 @@ namespace FENDARIA
                     // to preAddr, and "1206" then waits for its acknowledgement on the next ticks.
                     case "1203new":
                         byte[] uBytes = Utils.decimalToUshortBytes(UpDownNewUrl.Value);
-                        Serial_SendData((byte)0x12, uBytes, (byte)6);
+                        Serial_SendData(0x12, uBytes, 6);
                         //存放消息
                         codeList.Add("1206");
                         break;
@@ -479,7 +478,7 @@ namespace FENDARIA
             //关闭窗口时切换回电阻显示
             if (serial.IsOpen)
             {
-                Serial_SendData((byte)0x16, new byte[]{0,1}, (byte)6);
+                Serial_SendData(0x16, new byte[]{0,1}, 6);
                 codeList.Add("1601");
             }
             //注销串口数据接收事件
@@ -514,7 +513,7 @@ namespace FENDARIA
                 MessageBox.Show(LanguageManager.GetString("Form5GetBox_SelectAddr"));
                 return;
             }
-            Serial_SendData((byte)0x12, new byte[] { 0, 1 }, (byte)3);
+            Serial_SendData(0x12, new byte[] { 0, 1 }, 3);
             //存放消息
             codeList.Add("1203");
             T.Start();
@@ -595,7 +594,7 @@ namespace FENDARIA
             RValue.Text = "";
             // Reads two registers from 0x0D, the value and its decimal count, which are decoded in
             // the "0D" case.
-            Serial_SendData((byte)0x0D, new byte[] { 0, 2 },(byte)3);
+            Serial_SendData(0x0D, new byte[] { 0, 2 },3);
             //存放消息
             codeList.Add("0D");
             T.Start();
@@ -612,7 +611,7 @@ namespace FENDARIA
             }
             VValue.Text = "";
             // One register from 0x0F, shown unscaled.
-            Serial_SendData((byte)0x0F, new byte[] { 0, 1 }, (byte)3);
+            Serial_SendData(0x0F, new byte[] { 0, 1 }, 3);
             //存放消息
             codeList.Add("0F");
             T.Start();
@@ -648,7 +647,7 @@ namespace FENDARIA
             }
             RAlarmValue.Text = "";
             // Register 0x13, shown as a raw number.
-            Serial_SendData((byte)0x13, new byte[] { 0, 1 }, (byte)3);
+            Serial_SendData(0x13, new byte[] { 0, 1 }, 3);
             //存放消息
             codeList.Add("13");
             T.Start();
@@ -665,7 +664,7 @@ namespace FENDARIA
             }
             IntervalValue.Text = "";
             // Register 0x15, shown as a raw number.
-            Serial_SendData((byte)0x15, new byte[] { 0, 1 }, (byte)3);
+            Serial_SendData(0x15, new byte[] { 0, 1 }, 3);
             //存放消息
             codeList.Add("15");
             T.Start();
@@ -682,7 +681,7 @@ namespace FENDARIA
             }
             AlarmValue.Text = "";
             // Register 0x0C, decoded as normal or alarm.
-            Serial_SendData((byte)0x0C, new byte[] { 0, 1 }, (byte)3);
+            Serial_SendData(0x0C, new byte[] { 0, 1 }, 3);
             //存放消息
             codeList.Add("0C");
             T.Start();
@@ -699,7 +698,7 @@ namespace FENDARIA
             }
             // Function 6 writes 1 to register 0x11; the reply is acknowledged in case "1106", and
             // a timeout reports a failed test.
-            Serial_SendData((byte)0x11, new byte[] { 0, 1 }, (byte)6);
+            Serial_SendData(0x11, new byte[] { 0, 1 }, 6);
             //存放消息
             codeList.Add("1106");
             T.Start();
@@ -719,13 +718,13 @@ namespace FENDARIA
             // swap only when the reply arrives.
             if (Form5PanelV.Visible)
             {
-                Serial_SendData((byte)0x16, new byte[] { 0, 1 }, (byte)6);
+                Serial_SendData(0x16, new byte[] { 0, 1 }, 6);
                 //存放消息
                 codeList.Add("1601");//r
             }
             else if(Form5PanelR.Visible)
             {
-                Serial_SendData((byte)0x16, new byte[] { 0, 2 }, (byte)6);
+                Serial_SendData(0x16, new byte[] { 0, 2 }, 6);
                 //存放消息
                 codeList.Add("1602");//v
             }
@@ -773,7 +772,7 @@ namespace FENDARIA
                         if (preAddr != ComboBoxOldUrl.Text)
                         {
                             //发送0x1601切换到电压传感器
-                            Serial_SendData((byte)0x16, new byte[] { 0, 1 }, (byte)6);
+                            Serial_SendData(0x16, new byte[] { 0, 1 }, 6);
                             //更新preaddr
                             preAddr = ComboBoxOldUrl.Text;
                             //修改相关的控件显示
@@ -793,7 +792,7 @@ namespace FENDARIA
                                 ButtonChange.Text = LanguageManager.GetString("Form5GetBox_ButtonChange_Text");
                             }));
                             //向新地址再次发送0x1601
-                            Serial_SendData((byte)0x16, new byte[] { 0, 1 }, (byte)6);
+                            Serial_SendData(0x16, new byte[] { 0, 1 }, 6);
                         }
                     }
                     // 第一次选择地址时候也发送0x1601
@@ -802,7 +801,7 @@ namespace FENDARIA
                         // First selection only: there is no previous device to switch, so a single
                         // resistance-mode frame goes to the new address.
                         preAddr = ComboBoxOldUrl.Text;
-                        Serial_SendData((byte)0x16, new byte[] { 0, 1 }, (byte)6);
+                        Serial_SendData(0x16, new byte[] { 0, 1 }, 6);
                     }
                 }
                 else if (ComboBoxOldUrl.Text != "")

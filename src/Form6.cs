@@ -144,9 +144,8 @@ namespace FENDARIA
             }
 
             Console.WriteLine(BitConverter.ToString(obj));
-            int pak = obj.Length;
 
-            if (obj[pak - 1] != 0x0A)
+            if (obj[obj.Length - 1] != 0x0A)
             {
                 Array.Copy(obj, 0, receiveData, receiveCount, obj.Length);
                 receiveCount += obj.Length;

@@ -154,7 +154,6 @@ namespace FENDARIA
             // 配置缩放与拖动功能
             chartArea1.AxisX.ScaleView.Zoomable = true; // 启用缩放
             chartArea1.AxisX.ScrollBar.Enabled = true; // 启用滚动条
-            chartArea1.AxisX.ScrollBar.Enabled = true; // 启用滚动条
             chartArea1.AxisX.ScrollBar.ButtonStyle = ScrollBarButtonStyles.All; // 显示箭头按钮
             chartArea1.AxisX.ScrollBar.BackColor = Color.LightGray; // 滚动条背景色
             chartArea1.AxisX.ScrollBar.ButtonColor = Color.Gray; // 按钮颜色

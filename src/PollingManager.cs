@@ -336,7 +336,6 @@ namespace FENDARIA
                     if (!IsExpectedSettingFrame(response, address, data))
                         return;                                   // 忽略无关帧
 
-                    string hex = BitConverter.ToString(response).Replace("-", " ");
                     // A 0x06 frame that reaches this point has already matched the sent register
                     // and value in IsExpectedSettingFrame, so it confirms the write.
                     if (response[1] == 0x06)                     // 设置命令确认
