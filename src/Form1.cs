@@ -46,7 +46,7 @@ namespace FENDARIA
         private int autoTestAddress = 1;
         private DateTime autoTestNextTime = DateTime.MinValue;
         private bool autoTestSuspended = false;
-        private List<long> recodingOffset = Enumerable.Repeat<long>(0, 255).ToList();
+        private List<long> recordingOffset = Enumerable.Repeat<long>(0, 255).ToList();
 
         public Form1()
         {
@@ -276,9 +276,9 @@ namespace FENDARIA
                         }
                         // 保存历史数据
                         long curTimestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                        if (recodingOffset[addr - 1] == 0 || (curTimestamp - recodingOffset[addr - 1] > SAVE_TIME))
+                        if (recordingOffset[addr - 1] == 0 || (curTimestamp - recordingOffset[addr - 1] > SAVE_TIME))
                         {
-                            recodingOffset[addr - 1] = curTimestamp;
+                            recordingOffset[addr - 1] = curTimestamp;
                             deviceHistoryRecord.Address = addr;
                             deviceHistoryRecord.RValue = r >= 2200 ? 2200 : r;
                             deviceHistoryRecord.Timestamp = DateTime.Now;
@@ -727,7 +727,7 @@ namespace FENDARIA
                 AutoSize = false
             };
 
-            DItemUrl.Paint += new PaintEventHandler(label1_Paint);
+            DItemUrl.Paint += new PaintEventHandler(DItemUrl_Paint);
             DItemButton.Click += SubPanelButton_Click;
             DItemDel.Click += DelPanel_Click;
             DItemRValue.DataBindings.Add("Text", siteList[index - 1], "RValue", true, DataSourceUpdateMode.OnPropertyChanged, "---");
@@ -749,7 +749,7 @@ namespace FENDARIA
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void label1_Paint(object sender, PaintEventArgs e)
+        private void DItemUrl_Paint(object sender, PaintEventArgs e)
         {
             Label lbl = (Label)sender;
             using (Pen borderPen = new Pen(Color.White, 2))

@@ -126,17 +126,17 @@ namespace FENDARIA
         }
 
         /// <summary>
-        /// Marshals to the UI thread when needed. obj is a 1-based device number, or -1 for the
+        /// Marshals to the UI thread when needed. deviceNumber is 1-based, or -1 for the
         /// finished message, which replaces the progress text.
         /// </summary>
-        private void Update_DeviceIndexUI(int obj, string type)
+        private void Update_DeviceIndexUI(int deviceNumber, string type)
         {
             if (LabelSetSatus.InvokeRequired)
             {
                 LabelSetSatus.Invoke(new MethodInvoker(() =>
                 {
-                    LabelSetSatus.Text = LanguageManager.GetString("Form2_SetText") + obj.ToString() + " " + type + LanguageManager.GetString("Form2_AlarmText");
-                    if (obj == -1)
+                    LabelSetSatus.Text = LanguageManager.GetString("Form2_SetText") + deviceNumber.ToString() + " " + type + LanguageManager.GetString("Form2_AlarmText");
+                    if (deviceNumber == -1)
                     {
                         LabelSetSatus.Text = LanguageManager.GetString("Form2_AllText") + type + LanguageManager.GetString("Form2_SetOverText");
                     }
@@ -144,8 +144,8 @@ namespace FENDARIA
             }
             else
             {
-                LabelSetSatus.Text = LanguageManager.GetString("Form2_SetText") + obj.ToString() + " " + type + LanguageManager.GetString("Form2_AlarmText");
-                if (obj == -1)
+                LabelSetSatus.Text = LanguageManager.GetString("Form2_SetText") + deviceNumber.ToString() + " " + type + LanguageManager.GetString("Form2_AlarmText");
+                if (deviceNumber == -1)
                 {
                     LabelSetSatus.Text = LanguageManager.GetString("Form2_AllText") + type + LanguageManager.GetString("Form2_SetOverText");
                 }

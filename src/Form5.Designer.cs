@@ -321,7 +321,7 @@ namespace FENDARIA
             this.ButtonChange.TabIndex = 49;
             this.ButtonChange.Text = "切换为电压";
             this.ButtonChange.UseVisualStyleBackColor = false;
-            this.ButtonChange.Click += new System.EventHandler(this.button1_Click);
+            this.ButtonChange.Click += new System.EventHandler(this.ButtonChange_Click);
             // 
             // ButtonRTest
             // 

@@ -188,7 +188,7 @@ namespace FENDARIA
         /// poller is not blocked. The dispose-related exceptions are swallowed because the form can
         /// close between the check and the post.
         /// </summary>
-        private void Serial_putCurrentDeviceIndex(int obj)
+        private void Serial_putCurrentDeviceIndex(int addr)
         {
             //窗口被dispose，窗口句柄的所有权将被永久释放
             if (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
@@ -199,7 +199,7 @@ namespace FENDARIA
             {
                 try
                 {
-                    this.BeginInvoke(new Action<int>(Serial_putCurrentDeviceIndex), obj);
+                    this.BeginInvoke(new Action<int>(Serial_putCurrentDeviceIndex), addr);
                 }
                 catch (ObjectDisposedException) { }
                 catch (InvalidOperationException) { }
@@ -207,13 +207,13 @@ namespace FENDARIA
             }
 
             //在组合器件内部创建属于自己的句柄，ui线程忙，阻塞一直等到ui线程处理完毕
-            LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchAt")+ $"{obj}...";
+            LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchAt")+ $"{addr}...";
             // Address 255 is the last one scanned, and a disabled Stop button means the scan was
             // already stopped; either case ends the scan.
-            if (obj == 255 || ButtonStopRead.Enabled == false)
+            if (addr == 255 || ButtonStopRead.Enabled == false)
             {
                 LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchOver");
-                StopREadAddr();
+                StopReadAddr();
             }
         }
 
@@ -551,7 +551,7 @@ namespace FENDARIA
             }
         }
         //等待轮询线程结束，读取485地址
-        private async void StopREadAddr()
+        private async void StopReadAddr()
         {
             // As async void it can be called from handlers without awaiting; the lines after the
             // await resume on the UI thread once polling has stopped.
@@ -576,7 +576,7 @@ namespace FENDARIA
         //中止查询地址
         private void ButtonStopRead_Click(object sender, EventArgs e)
         {
-            StopREadAddr();
+            StopReadAddr();
         }
 
         private void ComboBoxOldUrl_Leave(object sender, EventArgs e)
@@ -706,7 +706,7 @@ namespace FENDARIA
             ChangeAllButton(false);
         }
         //电阻电压显示切换
-        private void button1_Click(object sender, EventArgs e)
+        private void ButtonChange_Click(object sender, EventArgs e)
         {
             if (ComboBoxOldUrl.Text.Length == 0)
             {

@@ -129,12 +129,12 @@ namespace FENDARIA
         /// buffer is reset, and the whole line is handled. For example, "ab", "c" then "de\r\n"
         /// gives "abcde\r\n".
         /// </summary>
-        private void Serial_DataReceived(byte[] obj)
+        private void Serial_DataReceived(byte[] chunk)
         {
             // Handled on the UI thread, which also owns codeList, timer1 and the fields.
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new Action(() => Serial_DataReceived(obj)));
+                this.BeginInvoke(new Action(() => Serial_DataReceived(chunk)));
                 return;
             }
 
@@ -143,20 +143,20 @@ namespace FENDARIA
                 return;
             }
 
-            Console.WriteLine(BitConverter.ToString(obj));
+            Console.WriteLine(BitConverter.ToString(chunk));
 
-            if (obj[obj.Length - 1] != 0x0A)
+            if (chunk[chunk.Length - 1] != 0x0A)
             {
-                Array.Copy(obj, 0, receiveData, receiveCount, obj.Length);
-                receiveCount += obj.Length;
+                Array.Copy(chunk, 0, receiveData, receiveCount, chunk.Length);
+                receiveCount += chunk.Length;
 
                 return;
             }
             else
             {
-                byte[] data = new byte[receiveCount + obj.Length];
+                byte[] data = new byte[receiveCount + chunk.Length];
                 Array.Copy(receiveData, 0, data, 0, receiveCount);
-                Array.Copy(obj, 0, data, receiveCount, obj.Length);
+                Array.Copy(chunk, 0, data, receiveCount, chunk.Length);
 
                 receiveCount = 0;
                 receiveData = new byte[255];

@@ -23,12 +23,12 @@ namespace FENDARIA
             return data;
         }
         /// <summary>
-        /// Shows the window and returns at once. With timeStemp above 0, a Windows Forms timer
+        /// Shows the window and returns at once. With durationMs above 0, a Windows Forms timer
         /// closes it after that many milliseconds; with 0 or less it stays until the user closes
         /// it. The timer ticks through the calling thread's message loop, so the method belongs on
         /// the UI thread.
         /// </summary>
-        public static void ShowNonBlockingMessage(string message, int timeStemp = 3000)
+        public static void ShowNonBlockingMessage(string message, int durationMs = 3000)
         {
             try
             {
@@ -62,11 +62,11 @@ namespace FENDARIA
                 };
 
                 msgForm.Show();
-                if (timeStemp > 0)
+                if (durationMs > 0)
                 {
                     var timeCheck = new Timer
                     {
-                        Interval = timeStemp,
+                        Interval = durationMs,
                         Enabled = false
                     };
                     // The tick closes the form, then stops and disposes the timer so it fires only
