@@ -354,7 +354,7 @@ namespace FENDARIA
                     devicesAll.Add(new Device((byte)i));
                 }
                 pollingAll = new PollingManager(serial, devicesAll);
-                pollingAll.putCurrentDeviceIndex += Serial_putCurrentDeviceIndex;
+                pollingAll.DevicePolled += Polling_DevicePolled;
                 pollingAll.StartPolling();
             }
             ApplyAutoTestSettings(false, false);
@@ -467,7 +467,7 @@ namespace FENDARIA
         /// 界面展示层轮询
         /// </summary>
         /// <param name="addr"></param>
-        private void Serial_putCurrentDeviceIndex(int addr)
+        private void Polling_DevicePolled(int addr)
         {
             if (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
             {
@@ -478,7 +478,7 @@ namespace FENDARIA
             {
                 try
                 {
-                    this.BeginInvoke(new Action<int>(Serial_putCurrentDeviceIndex), addr);
+                    this.BeginInvoke(new Action<int>(Polling_DevicePolled), addr);
                 }
                 catch (ObjectDisposedException) { }
                 catch (InvalidOperationException) { }

@@ -169,15 +169,15 @@ namespace FENDARIA
                     dev.Commands = commandList;
                     devices255.Add(dev);
                 }
-                // The poller reports progress through putCurrentDeviceIndex; replies arrive
+                // The poller reports progress through DevicePolled; replies arrive
                 // separately via Serial_DataReceived.
                 pollingGet485Addr = new PollingManager(serial, devices255);
-                pollingGet485Addr.putCurrentDeviceIndex += Serial_putCurrentDeviceIndex;
+                pollingGet485Addr.DevicePolled += Polling_DevicePolled;
                 pollingGet485Addr.StartPolling();
                 //开始读取按钮禁用
                 ChangeAllButton(false);
                 // Stop stays enabled while every other button is disabled; its Enabled state also
-                // tells Serial_putCurrentDeviceIndex that the user already stopped the scan.
+                // tells Polling_DevicePolled that the user already stopped the scan.
                 ButtonStopRead.Enabled=true;
             }
         }
@@ -188,7 +188,7 @@ namespace FENDARIA
         /// poller is not blocked. The dispose-related exceptions are swallowed because the form can
         /// close between the check and the post.
         /// </summary>
-        private void Serial_putCurrentDeviceIndex(int addr)
+        private void Polling_DevicePolled(int addr)
         {
             //窗口被dispose，窗口句柄的所有权将被永久释放
             if (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
@@ -199,7 +199,7 @@ namespace FENDARIA
             {
                 try
                 {
-                    this.BeginInvoke(new Action<int>(Serial_putCurrentDeviceIndex), addr);
+                    this.BeginInvoke(new Action<int>(Polling_DevicePolled), addr);
                 }
                 catch (ObjectDisposedException) { }
                 catch (InvalidOperationException) { }

@@ -70,7 +70,7 @@ namespace FENDARIA
         /// Raised after every poll attempt, answered or not, with the polled device's Address
         /// rather than its list position.
         /// </summary>
-        public event Action<int>? putCurrentDeviceIndex;
+        public event Action<int>? DevicePolled;
         public int CurrentDeviceIndex => _deviceIndex;
         public int CurrentCommandIndex => _commandIndex;
         public bool IsRunning => _running;
@@ -207,7 +207,7 @@ namespace FENDARIA
                             device.isTimeOut = true;
                         }
                     }
-                    NotifyCurrentDeviceIndex(device.Address);
+                    NotifyDevicePolled(device.Address);
                     await MoveNextAsync(cts.Token);
                 }
             }
@@ -295,11 +295,11 @@ namespace FENDARIA
                 _deviceIndex = 0;
                 _commandIndex++;
                 end = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-                long promptTiming = end - start;
+                long passDuration = end - start;
                 int pollingInterval = 1000;
-                if (promptTiming < pollingInterval)
+                if (passDuration < pollingInterval)
                 {
-                    await Task.Delay((int)(pollingInterval - promptTiming), cancellationToken);
+                    await Task.Delay((int)(pollingInterval - passDuration), cancellationToken);
                 }
                 // The command count comes from device 0 only. Example: with 2 commands
                 // _commandIndex goes 0, 1, 0; with none it stays 0.
@@ -595,11 +595,11 @@ namespace FENDARIA
             // A read-type setting only needs a byte count of 2; any other type never matches.
             return _settingType == 0x03 && response[2] == _settingByteCount;
         }
-        private void NotifyCurrentDeviceIndex(int address)
+        private void NotifyDevicePolled(int address)
         {
             // Calls each subscriber separately, so one throwing handler stops neither the others
             // nor the poll loop.
-            var handler = this.putCurrentDeviceIndex;
+            var handler = this.DevicePolled;
             if (handler == null)
                 return;
 
@@ -634,7 +634,7 @@ namespace FENDARIA
             }
 
             _serial.FrameReceived -= OnSerialDataReceived;         // 解除订阅
-            putCurrentDeviceIndex = null;                       // 解除事件订阅，防止悬空引用
+            DevicePolled = null;                       // 解除事件订阅，防止悬空引用
         }
     }
 }

@@ -75,7 +75,7 @@ namespace FENDARIA.Tests
                 var reported = new List<int>();
                 using (var polling = new PollingManager(serial, devices))
                 {
-                    polling.putCurrentDeviceIndex += a => { lock (reported) reported.Add(a); };
+                    polling.DevicePolled += a => { lock (reported) reported.Add(a); };
                     devices[0].isTimeOut = true;
                     polling.StartPolling();
                     Assert.True(Ui.WaitUntil(() => devices[1].isTimeOut && !devices[0].isTimeOut, 8000));
