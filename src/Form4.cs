@@ -4,7 +4,7 @@
  * to a PollingManager. Replies arrive through SerialManager.FrameReceived and are routed by the
  * command that was current when the frame came in. They refresh the live resistance, voltage,
  * alarm and interval fields, while editType keeps a field being edited from being overwritten.
- * Button handlers send single writes through Serial_sendData, which locks the buttons, reports the
+ * Button handlers send single writes through Serial_SendData, which locks the buttons, reports the
  * outcome and restarts polling; closing writes one last register, unsubscribes and stops polling.
  */
 using FENDARIA.Controls.Language;
@@ -190,11 +190,11 @@ namespace FENDARIA
 
 
                 // 解析Modbus响应
-                if (ModbusResponseParser.TryParseResponse(response, out byte functionCode, out byte[] dataRes))
+                if (ModbusResponseParser.TryParseResponse(response, out byte address, out byte[] dataRes))
                 {
                     // 检查是否为解析失败的默认返回值
-                    // 当 functionCode=0 且 dataRes=null 时，表示响应头不匹配，解析失败
-                    if (functionCode == 0 && dataRes == null)
+                    // 当 address=0 且 dataRes=null 时，表示响应头不匹配，解析失败
+                    if (address == 0 && dataRes == null)
                     {
                         Console.WriteLine("解析异常");
                         return;
@@ -212,11 +212,10 @@ namespace FENDARIA
                         int index = 3 + i * 2;
                         registerValues[i] = (ushort)((response[index] << 8) | response[index + 1]);
                     }
-                    // The branch is chosen by the command the poller last sent, not by the parsed
-                    // functionCode.
-                    byte newfunctionCode = devicesSingle[deviceIndex].Commands[commandIndex].FunctionCode;
+                    // The branch is chosen by the command the poller last sent, not by the reply.
+                    byte functionCode = devicesSingle[deviceIndex].Commands[commandIndex].FunctionCode;
 
-                    switch (newfunctionCode)
+                    switch (functionCode)
                     {
                         case 0x0C://0C 读接地电阻及报警值
                             // Example: registers [x, 1234, 2] give 1234 / 10^2 = 12.34, shown as
@@ -227,11 +226,11 @@ namespace FENDARIA
                                 //寄存器1为电阻值，寄存器2为小数位数
                                 double res = registerValues[1] / Math.Pow(10,registerValues[2]);
 
-                                string ss = res >= 10000 ? "OL" : res.ToString(string.Format("F{0}", registerValues[2])) + "Ω";
+                                string resistanceText = res >= 10000 ? "OL" : res.ToString(string.Format("F{0}", registerValues[2])) + "Ω";
 
                                 //和当前值比较
-                                if (TestRValue.Text != ss)
-                                    TestRValue.Text = ss;
+                                if (TestRValue.Text != resistanceText)
+                                    TestRValue.Text = resistanceText;
                                 
                             }
 
@@ -371,18 +370,18 @@ namespace FENDARIA
         /// Disables all buttons first; a success or failure message is chosen by the register code,
         /// and polling is restarted afterwards whether or not the write succeeded.
         /// </summary>
-        private async void Serial_sendData(byte code, byte[] data, bool isSet = true, int timeoutMs = 1000)
+        private async void Serial_SendData(byte code, byte[] data, bool isSet = true, int timeoutMs = 1000)
         {
             ChangeButtonStatus(false);
             if (isSet)
             {
                 // Reached only after polling replies have enabled the buttons, so pollingSingle
                 // and devicesSingle are set here.
-                bool iSuccess = await pollingSingle.SendSettingCommandAsync(devicesSingle[0].Address, code, data, 0x06, timeoutMs);
+                bool isSuccess = await pollingSingle.SendSettingCommandAsync(devicesSingle[0].Address, code, data, 0x06, timeoutMs);
                 if (closing)
                     return;
 
-                if (iSuccess)
+                if (isSuccess)
                 {
                     switch (code)
                     {
@@ -471,7 +470,7 @@ namespace FENDARIA
         private void ButtonSetRAlarm_Click(object sender, EventArgs e)
         {
             byte[] dataNum = Utils.decimalToUshortBytes(RAlarmValue.Value);
-            Serial_sendData(0x13, dataNum, true);
+            Serial_SendData(0x13, dataNum, true);
         }
 
         /// <summary>
@@ -506,29 +505,29 @@ namespace FENDARIA
         private void ButtonSetInterval_Click(object sender, EventArgs e)
         {
             byte[] dataNum = Utils.decimalToUshortBytes(IntervalValue.Value);
-            Serial_sendData(0x15, dataNum, true);
+            Serial_SendData(0x15, dataNum, true);
             
   
         }
 
         private void ButtonStartTest_Click(object sender, EventArgs e)
         {
-            // Register 0x11 with value 1 starts a resistance test; on success Serial_sendData
+            // Register 0x11 with value 1 starts a resistance test; on success Serial_SendData
             // starts the 30-second countdown.
-            Serial_sendData(0x11, new byte[] { 0x00, 0x01 });
+            Serial_SendData(0x11, new byte[] { 0x00, 0x01 });
 
         }
 
         private void ButtonSwitchV_Click(object sender, EventArgs e)
         {
             // The mode to request is chosen by comparing the button's localized text, so the text
-            // set in Serial_sendData and in the 0x0F reply handling acts as the mode state.
+            // set in Serial_SendData and in the 0x0F reply handling acts as the mode state.
             if (ButtonSwitchV.Text == LanguageManager.GetString("Form4SiteTest_ButtonSwitchV_Text"))
             {
-                Serial_sendData(0x16, new byte[] { 0x00, 0x02 });
+                Serial_SendData(0x16, new byte[] { 0x00, 0x02 });
             }else if(ButtonSwitchV.Text == LanguageManager.GetString("Form4SiteTest_ButtonSwitchV_Over"))
             {
-                Serial_sendData(0x16, new byte[] { 0x00, 0x01 });
+                Serial_SendData(0x16, new byte[] { 0x00, 0x01 });
             }
 
         }

@@ -202,7 +202,7 @@ namespace FENDARIA.Tests
                 using (Ui.AnswerMessages(texts))
                 {
                     form4.Show();
-                    Ui.Call(form4, "Serial_sendData", (byte)0x13, new byte[] { 0, 50 }, true, 1000);
+                    Ui.Call(form4, "Serial_SendData", (byte)0x13, new byte[] { 0, 50 }, true, 1000);
                     form4.Close();
                     Ui.Pump(2000);
                     Assert.False(form4.Visible);
