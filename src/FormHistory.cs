@@ -134,18 +134,17 @@ namespace FENDARIA
             chartArea1.AxisX.LabelStyle.Format = "HH:mm\n yyyy-MM-dd";
             chartArea1.AxisX.IntervalType = DateTimeIntervalType.Auto;
             // 动态计算可视区域范围
-            double dataMinTime = deviceHistoryRecords[0].Timestamp.ToOADate();
-            // With the list newest first, dataMinTime actually holds the newest time and
-            // dataMaxTime the oldest, so the difference below is positive.
-            double dataMaxTime = deviceHistoryRecords[deviceHistoryRecords.Count - 1].Timestamp.ToOADate();
+            // The list is newest first, so the last record holds the oldest time.
+            double dataMaxTime = deviceHistoryRecords[0].Timestamp.ToOADate();
+            double dataMinTime = deviceHistoryRecords[deviceHistoryRecords.Count - 1].Timestamp.ToOADate();
             // 计算时间范围并添加2%边距
-            double timeRange = dataMinTime - dataMaxTime;
+            double timeRange = dataMaxTime - dataMinTime;
             // Pads each side by 2% of the span; a single reading, or identical timestamps, gives a
             // zero span, so one minute (1/24/60 of a day) is used instead. Example: a 10-day span
             // gives a 0.2-day margin on each side.
             double timeMargin = timeRange > 0 ? timeRange * 0.02 : 1.0 / 24 / 60;
-            chartArea1.AxisX.Minimum = dataMaxTime - timeMargin;
-            chartArea1.AxisX.Maximum = dataMinTime + timeMargin;
+            chartArea1.AxisX.Minimum = dataMinTime - timeMargin;
+            chartArea1.AxisX.Maximum = dataMaxTime + timeMargin;
             // Y轴区域
             chartArea1.AxisY.Maximum = 2300;
             // 网格样式
@@ -171,9 +170,9 @@ namespace FENDARIA
                 BackColor = Color.Yellow,
             });
             // 数据系列配置
-            chart1.Series.Add(CreateSerial("R", Color.Red));
+            chart1.Series.Add(CreateSeries("R", Color.Red));
             // 设置初始可视范围
-            chartArea1.AxisX.ScaleView.Zoom(dataMaxTime - timeMargin, dataMinTime + timeMargin);
+            chartArea1.AxisX.ScaleView.Zoom(dataMinTime - timeMargin, dataMaxTime + timeMargin);
             // 组装图表元素
             chart1.ChartAreas.Add(chartArea1);
             // Handlers are attached to each newly built chart; the previous chart is removed from
@@ -278,7 +277,7 @@ namespace FENDARIA
                 for (int i = 0; i < series.Points.Count; i++)
                 {
                     var dp = series.Points[i];
-                    // Empty points are the gap markers CreateSerial inserts; they carry NaN and
+                    // Empty points are the gap markers CreateSeries inserts; they carry NaN and
                     // must never be picked.
                     if (dp.IsEmpty) continue;
                     // 过滤不可见点
@@ -465,7 +464,7 @@ namespace FENDARIA
         /// Builds the line series from a reversed copy of deviceHistoryRecords, so points are added
         /// oldest first and the shared list keeps its order.
         /// </summary>
-        private Series CreateSerial(string name, Color c)
+        private Series CreateSeries(string name, Color c)
         {
             Series series = new Series
             {
@@ -522,8 +521,8 @@ namespace FENDARIA
             dataGridView1.Rows.Clear();
             // The picker's custom format is "yyyy-MM", so splitting on '-' gives the year and the
             // month number as strings for int.Parse.
-            string[] ss = dateTimePicker1.Text.Split('-');
-            deviceHistoryRecords = historyManager.QueryByTimeRangeByYearAndMonth(int.Parse(ss[0]), int.Parse(ss[1]), address);
+            string[] yearMonth = dateTimePicker1.Text.Split('-');
+            deviceHistoryRecords = historyManager.QueryByTimeRangeByYearAndMonth(int.Parse(yearMonth[0]), int.Parse(yearMonth[1]), address);
             queriedMonth = dateTimePicker1.Text;
             CreateChart();
             deviceHistoryRecords.ForEach((record) =>
@@ -553,8 +552,8 @@ namespace FENDARIA
                 deviceHistoryRecords.Clear();
                 dataGridView1.Rows.Clear();
                 CreateChart();
-                string[] ss = dateTimePicker1.Text.Split('-');
-                historyManager.DeleteDeviceDataInMonthNum(int.Parse(ss[0]), int.Parse(ss[1]), address);
+                string[] yearMonth = dateTimePicker1.Text.Split('-');
+                historyManager.DeleteDeviceDataInMonthNum(int.Parse(yearMonth[0]), int.Parse(yearMonth[1]), address);
             }
         }
 
@@ -601,8 +600,8 @@ namespace FENDARIA
                 deviceHistoryRecords.Clear();
                 dataGridView1.Rows.Clear();
                 CreateChart();
-                string[] ss = dateTimePicker1.Text.Split('-');
-                historyManager.DeleteDataByYearAndMonth(int.Parse(ss[0]), int.Parse(ss[1]));
+                string[] yearMonth = dateTimePicker1.Text.Split('-');
+                historyManager.DeleteDataByYearAndMonth(int.Parse(yearMonth[0]), int.Parse(yearMonth[1]));
             }
         }
 

@@ -129,7 +129,7 @@ namespace FENDARIA
 
                     foreach (var month in monthRange)
                     {
-                        string tableName = $"history_{month:yyyyMM}";
+                        string tableName = GetTableName(month);
 
                         // Months that were never written to have no table, and selecting from one
                         // would fail, so they are skipped.
@@ -475,8 +475,8 @@ namespace FENDARIA
         //删除某年月的数据
         public void DeleteDataByYearAndMonth(int year, int month)
         {
-            DateTime month1 = new DateTime(year, month, 1);
-            DeleteMonth(month1);
+            DateTime firstDay = new DateTime(year, month, 1);
+            DeleteMonth(firstDay);
         }
         //删除某月中某设备的所有历史数据
         public void DeleteDeviceDataInMonth(DateTime month, byte deviceAddress)
@@ -518,8 +518,8 @@ namespace FENDARIA
         /// <param name="deviceAddress">设备地址</param>
         public void DeleteDeviceDataInMonthNum(int year, int month, byte deviceAddress)
         {
-            DateTime month1 = new DateTime(year, month, 1);
-            DeleteDeviceDataInMonth(month1, deviceAddress);
+            DateTime firstDay = new DateTime(year, month, 1);
+            DeleteDeviceDataInMonth(firstDay, deviceAddress);
         }
     }
 }
